@@ -219,7 +219,7 @@ public class Cannon : Photon.MonoBehaviour {
 	}
 
 	public bool CanRespawn(){
-		return false;
+		return respawnTimer <= 0.0f;
 	}
 
 	public bool IsDead(){

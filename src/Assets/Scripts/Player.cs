@@ -235,6 +235,8 @@ public class Player : Photon.MonoBehaviour
 		
 		aircraft.AlterSpeed(legacyGraph);
 		
+		SetWeaponStand();
+		
 		if (OffworldInput.GetKeyboardButton("Fire") || OffworldInput.GetJoystickButton("Fire"))
 		{
 			aircraft.Fire(WeaponStandV2.primary);

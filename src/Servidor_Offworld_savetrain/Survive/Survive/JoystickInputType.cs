@@ -1,0 +1,10 @@
+namespace Offworld
+{
+	public enum JoystickInputType
+	{
+		Axis,
+		Button,
+		AxisButton,
+		InvertedAxisButton
+	}
+}
