@@ -31,6 +31,7 @@ public static class Program
 					Input.held.Add(Key(rest));
 					Frames(1);
 					Input.held.Remove(Key(rest));
+					Frames(1);
 					break;
 				case "down":
 					Input.held.Add(Key(rest));
@@ -43,20 +44,22 @@ public static class Program
 					Input.axes[rest.Substring(0, split)] = float.Parse(rest.Substring(split + 1));
 					break;
 				case "click":
-					Done(UICamera.Click(rest), rest);
+					UICamera.Click(rest);
+					Frames(2);
 					break;
 				case "submit":
 					string[] input = rest.Split(' ', 2);
-					Done(UICamera.Submit(input[0], input.Length > 1 ? input[1] : ""), input[0]);
+					UICamera.Submit(input[0], input.Length > 1 ? input[1] : "");
+					Frames(2);
 					break;
 				case "button":
 					GUI.click = rest;
-					Frames(1);
+					Frames(2);
 					break;
 				case "field":
 					string[] field = rest.Split(' ', 2);
 					GUI.typed[field[0]] = field.Length > 1 ? field[1] : "";
-					Frames(1);
+					Frames(2);
 					break;
 				case "screen":
 					Screen();
@@ -89,15 +92,6 @@ public static class Program
 		{
 			Host.Frame();
 		}
-	}
-
-	static void Done(bool found, string name)
-	{
-		if (!found)
-		{
-			Console.WriteLine("cannot click " + name);
-		}
-		Frames(1);
 	}
 
 	static void Print(string line)

@@ -56,8 +56,8 @@ public static class Game
 
 	public static void Click(string name)
 	{
-		Xunit.Assert.True(UICamera.Click(name), "cannot click " + name);
-		Frames(1);
+		UICamera.Click(name);
+		Frames(2);
 	}
 
 	public static GameManager Manager

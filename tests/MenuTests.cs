@@ -9,7 +9,8 @@ public class MenuTests
 	{
 		Game.Open(0);
 		Assert.Equal("Player Name", GameObject.Find("PlayerNameInput").GetComponent<UIInput>().text);
-		Assert.True(UICamera.Submit("PlayerNameInput", "Maverick"));
+		UICamera.Submit("PlayerNameInput", "Maverick");
+		Game.Frames(1);
 		Assert.Equal("Maverick", PlayerPrefs.GetString("playerName", ""));
 
 		Game.Click("HowToButton");

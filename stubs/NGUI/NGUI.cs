@@ -1,6 +1,7 @@
 // Stand-in for NGUI 2's widgets (NGUI can't be had here; drawing is the renderer's): labels, sprites,
 // an input that sends OnSubmit to its receiver, and buttons whose UIButtonMessage sends a function to
-// a target when clicked. UICamera takes the host's clicks and typing, as NGUI's UICamera dispatches them.
+// a target when clicked. UICamera hands the host's clicks and typing to them within the next frame, as
+// NGUI's UICamera dispatches them.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -46,27 +47,25 @@ public class UIButtonMessage : MonoBehaviour
 
 public static class UICamera
 {
-	public static bool Click(string name)
+	public static void Click(string name)
 	{
-		GameObject button = GameObject.Find(name);
-		if (button == null || !button.GetComponent<UIButton>().isEnabled)
+		Host.events.Enqueue(() =>
 		{
-			return false;
-		}
-		button.SendMessage("OnClick", null);
-		return true;
+			GameObject button = GameObject.Find(name);
+			if (button != null && button.GetComponent<UIButton>().isEnabled)
+			{
+				button.SendMessage("OnClick", null);
+			}
+		});
 	}
 
-	public static bool Submit(string name, string text)
+	public static void Submit(string name, string text)
 	{
-		GameObject input = GameObject.Find(name);
-		if (input == null)
+		Host.events.Enqueue(() =>
 		{
-			return false;
-		}
-		UIInput field = input.GetComponent<UIInput>();
-		field.text = text;
-		field.eventReceiver.SendMessage(field.functionName, text);
-		return true;
+			UIInput input = GameObject.Find(name).GetComponent<UIInput>();
+			input.text = text;
+			input.eventReceiver.SendMessage(input.functionName, text);
+		});
 	}
 }

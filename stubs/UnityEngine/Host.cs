@@ -1,6 +1,6 @@
 // Stand-in for the Unity player's main loop (Unity can't be had here). The host hands over the
 // levels and prefabs, opens a level, steps frames and reads what was drawn; the frame runs as
-// Unity's does: Awake, Start, Update, coroutines, LateUpdate, triggers, rendering, OnGUI, then
+// Unity's does: Awake, Start, the host's queued clicks, Update, coroutines, LateUpdate, triggers, rendering, OnGUI, then
 // pending destroys and a pending Application.LoadLevel.
 using System;
 using System.Collections;
@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		public static Action[] levels;
 		public static Dictionary<string, Func<GameObject>> prefabs;
+		public static Queue<Action> events = new Queue<Action>();
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -61,6 +62,10 @@ namespace UnityEngine
 					behaviour.started = true;
 					Call(behaviour, "Start");
 				}
+			}
+			while (events.Count > 0)
+			{
+				events.Dequeue()();
 			}
 			Send("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> coroutine in coroutines.ToArray())

@@ -9,8 +9,6 @@ namespace UnityEngine
 		public const float PI = MathF.PI;
 		public const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 
 		public static float Clamp(float value, float min, float max)
 		{
@@ -28,39 +26,13 @@ namespace UnityEngine
 		}
 
 		public static float Abs(float f) { return MathF.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
 		public static float Tan(float f) { return MathF.Tan(f); }
-		public static float Asin(float f) { return MathF.Asin(f); }
-		public static float Acos(float f) { return MathF.Acos(f); }
 		public static float Atan(float f) { return MathF.Atan(f); }
 		public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
 		public static float Sqrt(float f) { return MathF.Sqrt(f); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-
-		public static float Lerp(float a, float b, float t)
-		{
-			return a + (b - a) * Clamp01(t);
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return MathF.Abs(b - a) < Max(1e-6f * Max(MathF.Abs(a), MathF.Abs(b)), Epsilon * 8f);
-		}
-
-		public static float Repeat(float t, float length)
-		{
-			return Clamp(t - MathF.Floor(t / length) * length, 0f, length);
-		}
-
-		public static float DeltaAngle(float current, float target)
-		{
-			float d = Repeat(target - current, 360f);
-			return d > 180f ? d - 360f : d;
-		}
 	}
 
 	public static class Random
@@ -106,10 +78,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
 		public override string ToString()
 		{
@@ -130,11 +98,6 @@ namespace UnityEngine
 			this.y = y;
 			this.width = width;
 			this.height = height;
-		}
-
-		public bool Contains(Vector2 point)
-		{
-			return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height;
 		}
 	}
 
@@ -169,17 +132,11 @@ namespace UnityEngine
 			dir = direction.normalized;
 		}
 
-		public Vector3 origin { get; set; }
+		public Vector3 origin { get; }
 
 		public Vector3 direction
 		{
 			get { return dir; }
-			set { dir = value.normalized; }
-		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return origin + dir * distance;
 		}
 	}
 }
