@@ -44,6 +44,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			pendingDestroys.Clear();
 			Physics.pairs.Clear();
+			Physics.all.Clear();
 			pendingLevel = -1;
 			Application.loadedLevel = level;
 			building++;
@@ -126,13 +127,18 @@ namespace UnityEngine
 		internal static void Call(Component component, string message, params object[] args)
 		{
 			MethodInfo method = Find(component.GetType(), message);
-			if (method == null || method.GetParameters().Length != 0 && method.GetParameters().Length != args.Length)
+			if (method == null)
+			{
+				return;
+			}
+			int taken = method.GetParameters().Length;
+			if (taken != 0 && taken != args.Length)
 			{
 				return;
 			}
 			try
 			{
-				method.Invoke(component, method.GetParameters().Length == 0 ? null : args);
+				method.Invoke(component, taken == 0 ? null : args);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -143,6 +143,10 @@ namespace UnityEngine
 			Component component = (Component)Activator.CreateInstance(type);
 			component.gameObject = this;
 			components.Add(component);
+			if (component is Collider && !isAsset)
+			{
+				Physics.all.Add((Collider)component);
+			}
 			if (component is MonoBehaviour && !isAsset)
 			{
 				Host.behaviours.Add((MonoBehaviour)component);

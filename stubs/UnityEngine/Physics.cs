@@ -71,18 +71,12 @@ namespace UnityEngine
 	{
 		internal static HashSet<KeyValuePair<Collider, Collider>> pairs = new HashSet<KeyValuePair<Collider, Collider>>();
 
+		internal static List<Collider> all = new List<Collider>();
+
 		static List<Collider> Colliders()
 		{
-			List<Collider> found = new List<Collider>();
-			foreach (GameObject go in Host.objects)
-			{
-				Collider collider = go.GetComponent<Collider>();
-				if (collider != null && collider.live)
-				{
-					found.Add(collider);
-				}
-			}
-			return found;
+			all.RemoveAll(collider => collider.destroyed);
+			return all.FindAll(collider => collider.live);
 		}
 
 		static RaycastHit[] Cast(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask)
@@ -152,16 +146,26 @@ namespace UnityEngine
 		internal static void SendTriggers()
 		{
 			List<Collider> colliders = Colliders();
-			HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
-			for (int i = 0; i < colliders.Count; i++)
+			int count = colliders.Count;
+			Vector3[] centers = new Vector3[count];
+			float[] radii = new float[count];
+			bool[] moving = new bool[count];
+			for (int i = 0; i < count; i++)
 			{
-				for (int j = i + 1; j < colliders.Count; j++)
+				centers[i] = colliders[i].center;
+				radii[i] = colliders[i].worldRadius;
+				moving[i] = colliders[i].hasRigidbody;
+			}
+			HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+			for (int i = 0; i < count; i++)
+			{
+				for (int j = i + 1; j < count; j++)
 				{
 					Collider a = colliders[i];
 					Collider b = colliders[j];
-					float reach = a.worldRadius + b.worldRadius;
-					if (a.transform.root == b.transform.root || !(a.hasRigidbody || b.hasRigidbody)
-						|| (a.center - b.center).sqrMagnitude > reach * reach)
+					float reach = radii[i] + radii[j];
+					if (!(moving[i] || moving[j]) || (centers[i] - centers[j]).sqrMagnitude > reach * reach
+						|| a.transform.root == b.transform.root)
 					{
 						continue;
 					}
