@@ -1,7 +1,8 @@
 // Stand-in for the Unity player's main loop (Unity can't be had here). The host hands over the
 // levels and prefabs, opens a level, steps frames and reads what was drawn; the frame runs as
-// Unity's does: Awake, Start, the host's queued clicks, Update, coroutines, LateUpdate, triggers, rendering, OnGUI, then
-// pending destroys and a pending Application.LoadLevel.
+// Unity's does: Awake, Start, the host's queued clicks, Update, coroutines, LateUpdate, Start for
+// what the frame created, triggers, rendering, OnGUI, then pending destroys and a pending
+// Application.LoadLevel.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,17 +57,17 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Input.BeginFrame();
-			foreach (MonoBehaviour behaviour in behaviours.ToArray())
-			{
-				if (!behaviour.started && behaviour.awoken && Runs(behaviour))
-				{
-					behaviour.started = true;
-					Call(behaviour, "Start");
-				}
-			}
+			StartAll();
 			while (events.Count > 0)
 			{
-				events.Dequeue()();
+				try
+				{
+					events.Dequeue()();
+				}
+				catch (Exception e)
+				{
+					Debug.LogError(e.GetType().Name + ": " + e.Message);
+				}
 			}
 			Send("Update");
 			foreach (KeyValuePair<MonoBehaviour, IEnumerator> coroutine in coroutines.ToArray())
@@ -77,6 +78,7 @@ namespace UnityEngine
 				}
 			}
 			Send("LateUpdate");
+			StartAll();
 			Physics.SendTriggers();
 			foreach (GameObject go in objects.ToArray())
 			{
@@ -105,6 +107,19 @@ namespace UnityEngine
 			if (pendingLevel >= 0)
 			{
 				LoadLevel(pendingLevel);
+			}
+		}
+
+		// Start runs before a script's first Update, and before the physics step that follows its creation.
+		static void StartAll()
+		{
+			foreach (MonoBehaviour behaviour in behaviours.ToArray())
+			{
+				if (!behaviour.started && behaviour.awoken && Runs(behaviour))
+				{
+					behaviour.started = true;
+					Call(behaviour, "Start");
+				}
 			}
 		}
 

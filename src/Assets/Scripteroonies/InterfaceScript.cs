@@ -92,8 +92,8 @@ public class InterfaceScript : MonoBehaviour
 
                     TriCannonButton.GetComponent<UIButton>().isEnabled = true;
                     SniperButton.GetComponent<UIButton>().isEnabled = false;
-                    ArrowButton.GetComponent<UIButton>().isEnabled = false;
-                    FlameButton.GetComponent<UIButton>().isEnabled = true;
+                    ArrowButton.GetComponent<UIButton>().isEnabled = true;
+                    FlameButton.GetComponent<UIButton>().isEnabled = false;
                     FighterButton.GetComponent<UIButton>().isEnabled = true;
                     DestroyerButton.GetComponent<UIButton>().isEnabled = false;
                     break;

@@ -1,0 +1,113 @@
+using UnityEngine;
+using Offworld;
+using Xunit;
+
+public class WeaponTests
+{
+	[Fact]
+	public void BulletsKillAnEnemyForAKillAndTheirBlastsExpire()
+	{
+		Player ship = Game.Spawn("RoyalSelectButton");
+		Game.Wait(5);
+		Player enemy = Game.Pilot(Factions.Blue);
+		Aircraft target = enemy.aircraft;
+		int id = enemy.GetID();
+		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		Game.Place(enemy, new Vector3(0, 300, 30), 0);
+		target.AlterHealth(target.health - 15);
+		Game.Hold(KeyCode.Mouse0, 1);
+		Game.Frames(3);
+		Assert.Equal(-5, target.health);
+		Assert.True(enemy == null);
+		Assert.True(Game.Drawn("Player killed " + Game.Name(id)));
+		Assert.Equal(1, Game.Manager.GetLocalPlayer().kills);
+		Assert.Equal(1, Game.Manager.GetGamePlayer(id).deaths);
+
+		GameObject[] blasts = Game.Blasts(new Vector3(0, 300, 35));
+		Assert.NotEmpty(blasts);
+		Game.Wait(2.25f);
+		Assert.All(blasts, blast => Assert.True(blast == null));
+	}
+
+	[Fact]
+	public void MinesDropBehindAndHurtAnEnemyThatTouchesOne()
+	{
+		Player ship = Game.Spawn("RoyalSelectButton");
+		Game.Wait(5);
+		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		Game.Press(KeyCode.Mouse1);
+		Game.Frames(60);
+		GameObject[] mines = GameObject.FindGameObjectsWithTag("Mine");
+		Assert.Equal(5, mines.Length);
+		Assert.Equal(ship.aircraft.maxHealth, ship.aircraft.health);
+
+		Player enemy = Game.Pilot(Factions.Blue);
+		float health = enemy.aircraft.health;
+		Game.Place(enemy, mines[0].transform.position, 0);
+		Game.Frames(1);
+		Assert.True(enemy.aircraft.health <= health - 40);
+		Assert.True(mines[0] == null);
+	}
+
+	[Fact]
+	public void FighterGunFiresFromTheNoseAndBoostOutrunsMaximumSpeed()
+	{
+		Player ship = Game.Spawn("RoyalSelectButton", "SmokeButton");
+		Aircraft aircraft = ship.aircraft;
+		Assert.IsType<WeaponBoost>(aircraft.sockets[1].weapon);
+		Vector3 gun = aircraft.sockets[0].go.transform.position;
+		Vector3 from = ship.transform.position;
+		Game.Hold(KeyCode.Mouse0, 1);
+		Assert.True(Game.Bullet(gun));
+		Assert.Equal(aircraft.speed / 30, Vector3.Distance(from, ship.transform.position), 3);
+
+		from = ship.transform.position;
+		Game.Hold(KeyCode.Mouse1, 1);
+		Assert.True(Vector3.Distance(from, ship.transform.position) > aircraft.maximumSpeed / 30);
+	}
+
+	[Fact]
+	public void DestroyerWithArrowsShootsFromBothSideCartsIntoAUnit()
+	{
+		Player ship = Game.Spawn("RoyalSelectButton", "DestroyerButton", "ArrowButton");
+		Aircraft aircraft = ship.aircraft;
+		Assert.IsType<HeavyAircraft>(aircraft);
+		Assert.Equal(AircraftWeapons.LongGun, aircraft.sockets[0].aircraftWeapon);
+		Assert.IsType<WeaponArrowCart>(aircraft.sockets[1].weapon);
+		Assert.IsType<WeaponArrowCart>(aircraft.sockets[2].weapon);
+		ParticleSystem[] arrows = ship.GetComponentsInChildren<ParticleSystem>();
+		Assert.Equal(2, arrows.Length);
+
+		Player enemy = Game.Pilot(Factions.Blue);
+		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		Game.Place(enemy, new Vector3(-11, 300, 17), 0);
+		float health = enemy.aircraft.health;
+		Vector3 gun = aircraft.sockets[0].go.transform.position;
+		Assert.DoesNotContain(arrows, arrow => arrow.isPlaying);
+		Game.Hold(KeyCode.Mouse1, 1);
+		Assert.All(arrows, arrow => Assert.True(arrow.isPlaying));
+		Assert.False(Game.Bullet(gun));
+		Assert.True(enemy.aircraft.health < health);
+	}
+
+	[Fact]
+	public void FlamethrowerBurnsAUnitAndSetsWheatOnFire()
+	{
+		Player ship = Game.Spawn("RoyalSelectButton", "DestroyerButton");
+		Assert.IsType<WeaponFlameThrower>(ship.aircraft.sockets[1].weapon);
+		Player enemy = Game.Pilot(Factions.Blue);
+		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		Game.Place(enemy, new Vector3(-11, 300, 17), 0);
+		float health = enemy.aircraft.health;
+		Game.Press(KeyCode.Mouse1);
+		Assert.True(enemy.aircraft.health < health);
+
+		GameObject wheat = GameObject.Find("EnvironmentParent/Wheat");
+		ParticleSystem fire = wheat.GetComponentsInChildren<ParticleSystem>()[0];
+		Assert.False(fire.isPlaying);
+		Game.Place(ship, wheat.transform.position - new Vector3(0, 0, 40), 0);
+		Game.Frames(2);
+		Assert.True(fire.isPlaying);
+		Assert.True(ship != null);
+	}
+}
