@@ -12,10 +12,8 @@ public class RPC : Attribute
 public enum PhotonTargets
 {
 	All,
-	Others,
 	MasterClient,
-	AllBuffered,
-	OthersBuffered
+	AllBuffered
 }
 
 public class PhotonPlayer

@@ -73,7 +73,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
+		float fieldOfView = 60;
 
 		public static Camera main
 		{

@@ -7,18 +7,12 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown,
-		MouseUp,
 		KeyDown,
-		KeyUp,
-		Repaint,
-		Layout
+		Repaint
 	}
 
 	public enum ScaleMode
 	{
-		StretchToFill,
-		ScaleAndCrop,
 		ScaleToFit
 	}
 

@@ -14,7 +14,7 @@ namespace UnityEngine
 	{
 		public static Action[] levels;
 		public static Dictionary<string, Func<GameObject>> prefabs;
-		public static Queue<Action> events = new Queue<Action>();
+		internal static Queue<Action> events = new Queue<Action>();
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

@@ -107,12 +107,7 @@ namespace UnityEngine
 			get { return this; }
 		}
 
-		public bool activeSelf
-		{
-			get { return active; }
-		}
-
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -192,7 +187,7 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value)
+		internal void SendMessage(string methodName, object value)
 		{
 			foreach (Component component in components.ToArray())
 			{

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = MathF.PI;
-		public const float Deg2Rad = MathF.PI / 180f;
+		internal const float Deg2Rad = MathF.PI / 180f;
 		public const float Rad2Deg = 180f / MathF.PI;
 
 		public static float Clamp(float value, float min, float max)
@@ -20,7 +20,7 @@ namespace UnityEngine
 			return value < min ? min : value > max ? max : value;
 		}
 
-		public static float Clamp01(float value)
+		internal static float Clamp01(float value)
 		{
 			return Clamp(value, 0f, 1f);
 		}
@@ -29,10 +29,10 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
-		public static float Tan(float f) { return MathF.Tan(f); }
+		internal static float Tan(float f) { return MathF.Tan(f); }
 		public static float Atan(float f) { return MathF.Atan(f); }
 		public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
-		public static float Sqrt(float f) { return MathF.Sqrt(f); }
+		internal static float Sqrt(float f) { return MathF.Sqrt(f); }
 	}
 
 	public static class Random
@@ -132,7 +132,7 @@ namespace UnityEngine
 			dir = direction.normalized;
 		}
 
-		public Vector3 origin { get; }
+		internal Vector3 origin { get; }
 
 		public Vector3 direction
 		{

@@ -30,8 +30,8 @@ namespace UnityEngine
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
-		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
-		public float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
+		internal float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		internal float magnitude { get { return MathF.Sqrt(x * x + y * y + z * z); } }
 
 		public Vector3 normalized
 		{
@@ -42,7 +42,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize()
+		internal void Normalize()
 		{
 			this = normalized;
 		}
@@ -57,12 +57,12 @@ namespace UnityEngine
 			return a.x * b.x + a.y * b.y + a.z * b.z;
 		}
 
-		public static Vector3 Cross(Vector3 a, Vector3 b)
+		internal static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
 
-		public static Vector3 Scale(Vector3 a, Vector3 b)
+		internal static Vector3 Scale(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 		}
@@ -173,7 +173,7 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
-		public float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
+		internal float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
 
 		public static float Distance(Vector2 a, Vector2 b)
 		{
