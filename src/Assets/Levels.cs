@@ -3,9 +3,7 @@ using System;
 
 namespace Offworld
 {
-	/// <summary>
-	/// The level list: 0 the menu, 1 the game, 2 the level editor, built as the editor would hold the scenes
-	/// </summary>
+	// The level list: 0 the menu, 1 the game, 2 the level editor, built as the editor would hold the scenes
 	public static class Levels
 	{
 		public static Action[] list = { MenuLevel, GameLevel, EditorLevel };

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 namespace Offworld
 {
-	/// <summary>
-	/// The prefabs under Resources, built with the game's own classes as the editor would hold them
-	/// </summary>
+	// The prefabs under Resources, built with the game's own classes as the editor would hold them
 	public static class Prefabs
 	{
 		public static Dictionary<string, Func<GameObject>> list = new Dictionary<string, Func<GameObject>>();
