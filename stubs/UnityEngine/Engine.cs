@@ -179,6 +179,7 @@ namespace UnityEngine
 				}
 				else if (File.Exists(file + ".txt"))
 				{
+					// read afresh each time: the level editor rewrites Level.txt
 					TextAsset text = new TextAsset();
 					text.name = Path.GetFileName(path);
 					text.text = File.ReadAllText(file + ".txt");

@@ -212,7 +212,6 @@ namespace UnityEngine
 			building--;
 			buildingAsset = false;
 			asset.assetPath = path;
-			asset.name = path.Substring(path.LastIndexOf('/') + 1);
 			return asset;
 		}
 
