@@ -24,7 +24,7 @@ namespace UnityEngine
 		static int building;
 		static List<KeyValuePair<Object, float>> pendingDestroys = new List<KeyValuePair<Object, float>>();
 		static List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-		static Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		public static GameObject[] Objects
 		{
@@ -103,6 +103,7 @@ namespace UnityEngine
 			}
 			objects.RemoveAll(go => go.destroyed);
 			behaviours.RemoveAll(behaviour => behaviour.destroyed);
+			Physics.all.RemoveAll(collider => collider.destroyed);
 			Time.time += Time.deltaTime;
 			if (pendingLevel >= 0)
 			{
@@ -168,9 +169,8 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string message)
 		{
-			string key = type.FullName + "." + message;
 			MethodInfo method;
-			if (!messages.TryGetValue(key, out method))
+			if (!messages.TryGetValue((type, message), out method))
 			{
 				for (Type t = type; t != null && method == null; t = t.BaseType)
 				{
@@ -183,7 +183,7 @@ namespace UnityEngine
 						}
 					}
 				}
-				messages[key] = method;
+				messages[(type, message)] = method;
 			}
 			return method;
 		}

@@ -75,7 +75,6 @@ namespace UnityEngine
 
 		static List<Collider> Colliders()
 		{
-			all.RemoveAll(collider => collider.destroyed);
 			return all.FindAll(collider => collider.live);
 		}
 
@@ -90,7 +89,8 @@ namespace UnityEngine
 					continue;
 				}
 				float reach = collider.worldRadius + radius;
-				Vector3 offset = collider.center - origin;
+				Vector3 center = collider.center;
+				Vector3 offset = center - origin;
 				if (offset.sqrMagnitude <= reach * reach)
 				{
 					continue;
@@ -110,7 +110,7 @@ namespace UnityEngine
 				hit.collider = collider;
 				hit.distance = distance;
 				Vector3 centre = origin + direction * distance;
-				hit.point = centre + (collider.center - centre).normalized * radius;
+				hit.point = centre + (center - centre).normalized * radius;
 				hits.Add(hit);
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
