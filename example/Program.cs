@@ -174,7 +174,8 @@ public static class Program
 	{
 		foreach (GameObject go in Host.Objects)
 		{
-			if (go.transform.parent == null || go.tag != "Untagged")
+			ParticleSystem particles = go.GetComponent<ParticleSystem>();
+			if (go.transform.parent == null || go.tag != "Untagged" || (particles != null && particles.isPlaying))
 			{
 				Console.WriteLine(go.tag + " " + go.name + " " + go.transform.position);
 			}

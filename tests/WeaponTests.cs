@@ -88,6 +88,8 @@ public class WeaponTests
 		Assert.All(arrows, arrow => Assert.True(arrow.isPlaying));
 		Assert.False(Game.Bullet(gun));
 		Assert.True(enemy.aircraft.health < health);
+		Game.Frames(45);
+		Assert.Equal(0, Burn(ship, enemy));
 	}
 
 	[Fact]
@@ -99,15 +101,27 @@ public class WeaponTests
 		Game.Place(ship, new Vector3(0, 300, 0), 0);
 		Game.Place(enemy, new Vector3(-11, 300, 17), 0);
 		float health = enemy.aircraft.health;
-		Game.Press(KeyCode.Mouse1);
+		Game.Hold(KeyCode.Mouse1, 1);
 		Assert.True(enemy.aircraft.health < health);
+		Game.Frames(30);
+		Assert.Equal(0, Burn(ship, enemy));
 
 		GameObject wheat = GameObject.Find("EnvironmentParent/Wheat");
 		ParticleSystem fire = wheat.GetComponentsInChildren<ParticleSystem>()[0];
 		Assert.False(fire.isPlaying);
 		Game.Place(ship, wheat.transform.position - new Vector3(0, 0, 40), 0);
-		Game.Frames(2);
+		Game.Hold(KeyCode.Mouse1, 2);
 		Assert.True(fire.isPlaying);
 		Assert.True(ship != null);
+	}
+
+	// Health an enemy right in front of the ship loses in a frame.
+	static float Burn(Player ship, Player enemy)
+	{
+		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		Game.Place(enemy, new Vector3(-11, 300, 17), 0);
+		float health = enemy.aircraft.health;
+		Game.Frames(1);
+		return health - enemy.aircraft.health;
 	}
 }

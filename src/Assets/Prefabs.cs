@@ -26,8 +26,8 @@ namespace Offworld
 			list["Bullet"] = Bullet;
 			list["Projectiles/Bullet"] = Bullet;
 			list["Projectiles/Mine"] = Mine;
-			list["Projectiles/Flamethrower"] = () => Particles("Flamethrower");
-			list["Projectiles/Arrows"] = () => Particles("Arrows");
+			list["Projectiles/Flamethrower"] = () => Burst("Flamethrower", 1);
+			list["Projectiles/Arrows"] = () => Burst("Arrows", 1.5f);
 			list["PFX/Fire"] = () => Particles("Fire");
 			list["PFX/Large area fire"] = () => Particles("Large area fire");
 			list["ExplosionV1"] = Explosion;
@@ -157,6 +157,16 @@ namespace Offworld
 		{
 			GameObject go = Make(name, null);
 			go.AddComponent<ParticleSystem>();
+			return go;
+		}
+
+		// A weapon's emission: it ends by itself once firing stops.
+		static GameObject Burst(string name, float duration)
+		{
+			GameObject go = Particles(name);
+			ParticleSystem particles = go.GetComponent<ParticleSystem>();
+			particles.loop = false;
+			particles.duration = duration;
 			return go;
 		}
 

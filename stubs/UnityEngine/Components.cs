@@ -32,18 +32,28 @@ namespace UnityEngine
 		}
 	}
 
+	// Plays from its creation; a non-looping system stops by itself duration seconds after its last Play.
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying = true;
+		public bool loop = true;
+		public float duration = 5f;
+		bool playing = true;
+		float played = Time.time;
+
+		public bool isPlaying
+		{
+			get { return playing && (loop || Time.time < played + duration); }
+		}
 
 		public void Play()
 		{
-			isPlaying = true;
+			playing = true;
+			played = Time.time;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
+			playing = false;
 		}
 	}
 
