@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine's state-only components and assets (Unity can't be had here: nothing is
-// rendered or heard): Renderer, Material, ParticleSystem, AudioSource, AudioClip, Camera, Rigidbody,
-// Texture2D, TextAsset, RenderSettings, Gizmos.
+// Stand-in for UnityEngine's components and assets (Unity can't be had here: nothing is rendered or
+// heard): ParticleSystem, which plays for its duration, and the state-only Renderer, Material,
+// AudioSource, AudioClip, Camera, Rigidbody, Texture2D, TextAsset, RenderSettings, Gizmos.
 using System.Collections.Generic;
 
 namespace UnityEngine
