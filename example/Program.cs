@@ -22,60 +22,67 @@ public static class Program
 		{
 			string[] words = line.Trim().Split(' ', 2);
 			string rest = words.Length > 1 ? words[1] : "";
-			switch (words[0])
+			try
 			{
-				case "frames":
-					Frames(int.Parse(rest));
-					break;
-				case "press":
-					Input.held.Add(Key(rest));
-					Frames(1);
-					Input.held.Remove(Key(rest));
-					Frames(1);
-					break;
-				case "down":
-					Input.held.Add(Key(rest));
-					break;
-				case "up":
-					Input.held.Remove(Key(rest));
-					break;
-				case "axis":
-					int split = rest.LastIndexOf(' ');
-					Input.axes[rest.Substring(0, split)] = float.Parse(rest.Substring(split + 1));
-					break;
-				case "click":
-					UICamera.Click(rest);
-					Frames(2);
-					break;
-				case "submit":
-					string[] input = rest.Split(' ', 2);
-					UICamera.Submit(input[0], input.Length > 1 ? input[1] : "");
-					Frames(2);
-					break;
-				case "button":
-					GUI.click = rest;
-					Frames(2);
-					break;
-				case "field":
-					string[] field = rest.Split(' ', 2);
-					GUI.typed[field[0]] = field.Length > 1 ? field[1] : "";
-					Frames(2);
-					break;
-				case "screen":
-					Screen();
-					break;
-				case "world":
-					World();
-					break;
-				case "level":
-					Host.LoadLevel(int.Parse(rest));
-					Frames(1);
-					break;
-				case "":
-					break;
-				default:
-					Console.WriteLine("unknown command: " + line);
-					break;
+				switch (words[0])
+				{
+					case "frames":
+						Frames(int.Parse(rest));
+						break;
+					case "press":
+						Input.held.Add(Key(rest));
+						Frames(1);
+						Input.held.Remove(Key(rest));
+						Frames(1);
+						break;
+					case "down":
+						Input.held.Add(Key(rest));
+						break;
+					case "up":
+						Input.held.Remove(Key(rest));
+						break;
+					case "axis":
+						int split = rest.LastIndexOf(' ');
+						Input.axes[rest.Substring(0, split)] = float.Parse(rest.Substring(split + 1));
+						break;
+					case "click":
+						UICamera.Click(rest);
+						Frames(2);
+						break;
+					case "submit":
+						string[] input = rest.Split(' ', 2);
+						UICamera.Submit(input[0], input.Length > 1 ? input[1] : "");
+						Frames(2);
+						break;
+					case "button":
+						GUI.click = rest;
+						Frames(2);
+						break;
+					case "field":
+						string[] field = rest.Split(' ', 2);
+						GUI.typed[field[0]] = field.Length > 1 ? field[1] : "";
+						Frames(2);
+						break;
+					case "screen":
+						Screen();
+						break;
+					case "world":
+						World();
+						break;
+					case "level":
+						Host.LoadLevel(int.Parse(rest));
+						Frames(1);
+						break;
+					case "":
+						break;
+					default:
+						Console.WriteLine("unknown command: " + line);
+						break;
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException)
+			{
+				Console.WriteLine("bad command: " + line + " (" + e.Message + ")");
 			}
 			Counts();
 		}

@@ -56,6 +56,10 @@ public class FlightTests
 		Game.Press(KeyCode.Q);
 		Game.Press(KeyCode.Q);
 		Assert.Equal(WeaponStand.Left, ship.aircraft.WeaponStand);
+		Game.Press(KeyCode.JoystickButton5);
+		Assert.Equal(WeaponStand.Middle, ship.aircraft.WeaponStand);
+		Game.Press(KeyCode.JoystickButton4);
+		Assert.Equal(WeaponStand.Left, ship.aircraft.WeaponStand);
 	}
 
 	[Fact]
@@ -63,6 +67,7 @@ public class FlightTests
 	{
 		Player ship = Game.Spawn("RoyalSelectButton");
 		GameObject rock = GameObject.Find("EnvironmentParent/Rock1");
+		Object.Instantiate(Resources.Load("Environment/Rock2"), rock.transform.position, Quaternion.identity);
 		Game.Place(ship, rock.transform.position, 0);
 		Game.Frames(3);
 		Assert.True(ship == null);

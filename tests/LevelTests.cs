@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,8 +12,11 @@ public class LevelTests
 	[Fact]
 	public void GamePlacesLevelTxtUnderEnvironmentParent()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Game.Open(0);
 		Game.Click("PlayButton");
+		CultureInfo.CurrentCulture = culture;
 		string[] lines = Array.FindAll(File.ReadAllLines(path), line => line.Length > 0);
 		Transform parent = GameObject.Find("EnvironmentParent").transform;
 		GameObject[] placed = GameObject.FindGameObjectsWithTag("Environment");
@@ -29,8 +33,11 @@ public class LevelTests
 	public void EditorListsTypesRandomizesSavesAndLoads()
 	{
 		string original = File.ReadAllText(path);
+		CultureInfo culture = CultureInfo.CurrentCulture;
 		try
 		{
+			// A designer whose numbers use a decimal comma saves and loads the same file.
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			Game.Open(2);
 			Assert.Equal(new List<string> { "Rock1", "Rock2", "Wheat" }, GUI.drawn.FindAll(drawn => drawn.kind == "box" && drawn.x == 0 && drawn.y > 0).ConvertAll(drawn => drawn.text));
 			GUI.typed["75,25"] = "3";
@@ -46,6 +53,7 @@ public class LevelTests
 			string[] saved = File.ReadAllLines(path);
 			Assert.Equal("3,0,0,0,1,1,0,0,0,0,1,1,0,0,0,0,1,1,", saved[0]);
 			Assert.Equal(4, saved.Length);
+			Assert.All(saved[1..], line => Assert.Equal(9, line.Split(',').Length));
 
 			Game.Reopen(2);
 			Assert.Empty(GameObject.FindGameObjectsWithTag("Environment"));
@@ -58,6 +66,7 @@ public class LevelTests
 		}
 		finally
 		{
+			CultureInfo.CurrentCulture = culture;
 			File.WriteAllText(path, original);
 		}
 	}

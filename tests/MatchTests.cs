@@ -14,6 +14,8 @@ public class MatchTests
 		Game.Click("NinjaSelectButton");
 		Assert.Null(GameObject.Find("RoyalSelectButton"));
 		Assert.NotNull(GameObject.Find("DestroyerButton"));
+		Game.Click("SniperButton");
+		Game.Click("TriCannonButton");
 		Game.Frames(95);
 		Assert.Equal(Factions.Blue, Game.Manager.GetLocalPlayer().faction);
 		int[] seats = new int[2];
@@ -25,6 +27,7 @@ public class MatchTests
 		foreach (GameObject ship in GameObject.FindGameObjectsWithTag("Player"))
 		{
 			flying[(int)ship.GetComponent<Player>().GetFaction()]++;
+			Assert.Equal(AircraftWeapons.LongGun, ship.GetComponent<Player>().aircraft.sockets[0].aircraftWeapon);
 		}
 		Assert.Equal(new int[] { 10, 10 }, seats);
 		Assert.Equal(new int[] { 10, 9 }, flying);

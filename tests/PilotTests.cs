@@ -8,7 +8,7 @@ public class PilotTests
 	public void PilotTurnsToAnEnemyAndShootsOnceAligned()
 	{
 		Game.Spawn("RoyalSelectButton");
-		Game.Wait(2.5f);
+		Game.Wait(3);
 		Player hunter = Game.Pilot(Factions.Red);
 		Player prey = Game.Pilot(Factions.Blue);
 		Game.Place(hunter, new Vector3(0, 300, 0), 0);
@@ -31,7 +31,7 @@ public class PilotTests
 	public void PilotSteersAwayFromARockOnItsWay()
 	{
 		Game.Spawn("RoyalSelectButton");
-		Game.Wait(2.5f);
+		Game.Wait(3);
 		Player pilot = Game.Pilot(Factions.Red);
 		Vector3 rock = new Vector3(0, 300, 50);
 		Object.Instantiate(Resources.Load("Environment/Rock1"), rock, Quaternion.identity);

@@ -12,6 +12,7 @@ public class SceneTests
 		EnemyBase drone = GameObject.Find("EnemyDrone").GetComponent<EnemyBase>();
 		Vector3 start = drone.transform.position;
 		Game.Frames(95);
+		Assert.DoesNotContain(Game.log, line => line.Contains("BasicEnemy"));
 		Assert.Equal(EnemyBase.BehaviourStates.Patrol, drone.behaviour);
 		Assert.True(Vector3.Distance(start, drone.transform.position) > 50);
 
@@ -24,6 +25,23 @@ public class SceneTests
 		Game.Frames(1);
 		Assert.Equal(EnemyBase.BehaviourStates.Retreat, drone.behaviour);
 		Assert.Null(drone.target);
+
+		// The other prototype chases the nearest player, and the next one as soon as that one dies.
+		Transform hunter = GameObject.Find("BasicEnemy").transform;
+		hunter.position = new Vector3(0, 0, -1100);
+		Player near = Game.Pilot(Factions.Red);
+		Player far = Game.Pilot(Factions.Blue);
+		for (int i = 0; i < 80; i++)
+		{
+			Game.Place(near, hunter.position + new Vector3(-30, 0, 0), 0);
+			Game.Place(far, hunter.position + new Vector3(0, 0, -60), 0);
+			Game.Frames(1);
+		}
+		Assert.True(Game.Angle(hunter, near.transform.position) < 10);
+		near.aircraft.AlterHealth(1000);
+		Game.Frames(2);
+		Assert.True(near == null);
+		Assert.True(Game.Angle(hunter, far.transform.position) < 10);
 	}
 
 	[Fact]

@@ -34,7 +34,8 @@ public class WeaponTests
 	{
 		Player ship = Game.Spawn("RoyalSelectButton");
 		Game.Wait(5);
-		Game.Place(ship, new Vector3(0, 300, 0), 0);
+		// Over 1000 from the centre, where pilots hunt no one, so no stray shot takes a mine.
+		Game.Place(ship, new Vector3(0, 0, -1100), 0);
 		Game.Press(KeyCode.Mouse1);
 		Game.Frames(60);
 		GameObject[] mines = GameObject.FindGameObjectsWithTag("Mine");
@@ -47,13 +48,31 @@ public class WeaponTests
 		Game.Frames(1);
 		Assert.True(enemy.aircraft.health <= health - 40);
 		Assert.True(mines[0] == null);
+
+		// A unit that lingers near a mine sets it off, and the nearer one takes more.
+		Assert.True(Lingering(ship, Game.Pilot(Factions.Red), 4.5f) > Lingering(ship, Game.Pilot(Factions.Blue), 5.5f));
+	}
+
+	static float Lingering(Player owner, Player unit, float distance)
+	{
+		GameObject mine = (GameObject)Object.Instantiate(Resources.Load("Projectiles/Mine"), new Vector3(300, 0, -1100), Quaternion.identity);
+		mine.GetComponent<BulletMine>().Init(owner.GetID(), 40, Vector3.zero, 0, 1);
+		float health = unit.aircraft.health;
+		for (int i = 0; i < 12; i++)
+		{
+			Game.Place(unit, mine.transform.position + Vector3.up * distance, 0);
+			Game.Frames(1);
+		}
+		Assert.True(mine == null);
+		return health - unit.aircraft.health;
 	}
 
 	[Fact]
 	public void FighterGunFiresFromTheNoseAndBoostOutrunsMaximumSpeed()
 	{
-		Player ship = Game.Spawn("RoyalSelectButton", "SmokeButton");
+		Player ship = Game.Spawn("RoyalSelectButton", "DestroyerButton", "FighterButton", "SmokeButton");
 		Aircraft aircraft = ship.aircraft;
+		Assert.Equal(AircraftWeapons.TriCannon, aircraft.sockets[0].aircraftWeapon);
 		Assert.IsType<WeaponBoost>(aircraft.sockets[1].weapon);
 		Vector3 gun = aircraft.sockets[0].go.transform.position;
 		Vector3 from = ship.transform.position;
@@ -69,7 +88,7 @@ public class WeaponTests
 	[Fact]
 	public void DestroyerWithArrowsShootsFromBothSideCartsIntoAUnit()
 	{
-		Player ship = Game.Spawn("RoyalSelectButton", "DestroyerButton", "ArrowButton");
+		Player ship = Game.Spawn("RoyalSelectButton", "SniperButton", "TriCannonButton", "DestroyerButton", "ArrowButton");
 		Aircraft aircraft = ship.aircraft;
 		Assert.IsType<HeavyAircraft>(aircraft);
 		Assert.Equal(AircraftWeapons.LongGun, aircraft.sockets[0].aircraftWeapon);

@@ -333,7 +333,11 @@ public class GameManager : Photon.MonoBehaviour
             if (GetLocalPlayer().player == null && GetLocalPlayer().weaponChoice == null)
             {
                 //Set weapons to default of chosen aircraft
-                GetLocalPlayer().weaponChoice = Weapons.weapons.Find(w => w.ship == GetLocalPlayer().aircraftChoice);
+                AircraftWeapon cWeapon = Weapons.weapons.Find(w => w.ship == GetLocalPlayer().aircraftChoice);
+                GetLocalPlayer().weaponChoice = new AircraftWeapon();
+                GetLocalPlayer().weaponChoice.activePrimary = cWeapon.activePrimary;
+                GetLocalPlayer().weaponChoice.primaryWeapons = cWeapon.primaryWeapons;
+                GetLocalPlayer().weaponChoice.secondaryWeapons = cWeapon.secondaryWeapons;
                 GetLocalPlayer().weaponChoice.activeSecondary = GetLocalPlayer().weaponChoice.secondaryWeapons[0];
             }
         }
@@ -582,7 +586,7 @@ public class GameManager : Photon.MonoBehaviour
 
     void TargetingSystem()
     {
-        if (Input.GetKeyDown(KeyCode.T))
+        if (Input.GetKeyDown(KeyCode.T) && GetLocalPlayer() != null)
         {
             GameObject[] objects = GameObject.FindGameObjectsWithTag("Player");
             targetIndex++;

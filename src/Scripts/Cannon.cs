@@ -41,6 +41,9 @@ public class Cannon : Photon.MonoBehaviour {
 		setup = true;
 		this.faction = faction;
 		this.health = 30.0f;
+		if (this.pfxSystem != null) {
+			this.pfxSystem.Stop();
+		}
 	}
 
     void Update()

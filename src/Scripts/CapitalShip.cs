@@ -201,22 +201,24 @@ public class CapitalShip : Photon.MonoBehaviour {
     {
         for (int i = 0; i < spawnPoints.Length; i++)
         {
+            Vector3 position = this.transform.TransformPoint(spawnPoints[i].position);
             Gizmos.color = Color.green;
             Gizmos.DrawSphere(this.transform.TransformPoint(spawnPoints[i].position), 1.0f);
             Gizmos.color = Color.red;
-            Gizmos.DrawLine(spawnPoints[i].position,
-                            new Vector3(spawnPoints[i].position.x + Mathf.Cos((spawnPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)),
-                                spawnPoints[i].position.y,
-                                spawnPoints[i].position.z + Mathf.Sin((spawnPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180))));
+            Gizmos.DrawLine(position,
+                            new Vector3(position.x + Mathf.Cos((spawnPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)),
+                                position.y,
+                                position.z + Mathf.Sin((spawnPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180))));
         }
 		for (int i = 0; i < turretPoints.Length; i++) {
+			Vector3 position = this.transform.TransformPoint(turretPoints[i].position);
 			Gizmos.color = Color.red;
 			Gizmos.DrawSphere(this.transform.TransformPoint(turretPoints[i].position), 1.0f);
 			Gizmos.color = Color.green;
-			Gizmos.DrawLine(turretPoints[i].position, 
-			                new Vector3(turretPoints[i].position.x + Mathf.Cos((turretPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)), 
-			            turretPoints[i].position.y, 
-			            turretPoints[i].position.z + Mathf.Sin((turretPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180))));
+			Gizmos.DrawLine(position, 
+			                new Vector3(position.x + Mathf.Cos((turretPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)), 
+			            position.y, 
+			            position.z + Mathf.Sin((turretPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180))));
 		}
     }
 

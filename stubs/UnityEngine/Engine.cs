@@ -56,7 +56,17 @@ namespace UnityEngine
 
 		public static bool GetButton(string buttonName)
 		{
-			return GetKey((KeyCode)Enum.Parse(typeof(KeyCode), buttonName.Replace(" ", ""), true));
+			return GetKey(Button(buttonName));
+		}
+
+		public static bool GetButtonUp(string buttonName)
+		{
+			return GetKeyUp(Button(buttonName));
+		}
+
+		static KeyCode Button(string buttonName)
+		{
+			return (KeyCode)Enum.Parse(typeof(KeyCode), buttonName.Replace(" ", ""), true);
 		}
 
 		public static float GetAxis(string axisName)

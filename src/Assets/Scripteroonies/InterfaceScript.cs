@@ -75,6 +75,7 @@ public class InterfaceScript : MonoBehaviour
                     SecondaryHeavyPanel.SetActive(false);
                     SecondaryLightPanel.SetActive(true);
                     manager.playerSecondaryWeapon = AircraftWeapons.FloatingMines;
+                    manager.playerPrimaryWeapon = AircraftWeapons.TriCannon;
 
                     TriCannonButton.GetComponent<UIButton>().isEnabled = false;
                     SniperButton.GetComponent<UIButton>().isEnabled = true;
@@ -89,6 +90,7 @@ public class InterfaceScript : MonoBehaviour
                     SecondaryHeavyPanel.SetActive(true);
                     SecondaryLightPanel.SetActive(false);
                     manager.playerSecondaryWeapon = AircraftWeapons.FlameThrower;
+                    manager.playerPrimaryWeapon = AircraftWeapons.LongGun;
 
                     TriCannonButton.GetComponent<UIButton>().isEnabled = true;
                     SniperButton.GetComponent<UIButton>().isEnabled = false;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 public class LevelBuilder : MonoBehaviour
 {
@@ -73,7 +74,7 @@ public class LevelBuilder : MonoBehaviour
 
 		for (int i = 0; i < rocks.Count; i++)
 		{
-			text += rocks[i].amount + "," + rocks[i].rotation.x + "," + rocks[i].rotation.y + "," + rocks[i].rotation.z + "," + rocks[i].scale.x + "," + rocks[i].scale.y + ",";
+			text += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5},", rocks[i].amount, rocks[i].rotation.x, rocks[i].rotation.y, rocks[i].rotation.z, rocks[i].scale.x, rocks[i].scale.y);
 		}
 
 		writer.WriteLine (text);
@@ -87,9 +88,9 @@ public class LevelBuilder : MonoBehaviour
 		{
 			string line = objects[i].name + ",";
 			Transform transform = objects[i].GetComponent<Transform>();
-			line += transform.position.x + "," + transform.position.y + "," + transform.position.z + ",";
-			line += transform.rotation.x + "," + transform.rotation.y + "," + transform.rotation.z + "," + transform.rotation.w + ",";
-			line += transform.localScale.x;
+			line += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},", transform.position.x, transform.position.y, transform.position.z);
+			line += string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},", transform.rotation.x, transform.rotation.y, transform.rotation.z, transform.rotation.w);
+			line += transform.localScale.x.ToString(CultureInfo.InvariantCulture);
 
 			writer.WriteLine(line);
 		}
@@ -105,15 +106,15 @@ public class LevelBuilder : MonoBehaviour
 			Destroy (spawnedRocks [i]);
 		}
 
-		StreamReader reader = new StreamReader(Application.dataPath + "/Resources/Level.txt");
+		using StreamReader reader = new StreamReader(Application.dataPath + "/Resources/Level.txt");
 
 		int rockResourceCounter = 0;
 		string[] rockSettingsArray = reader.ReadLine().Split(',');
 		for (int i = 0; i < rockSettingsArray.Length - 1; i += 6)
 		{
 			rocks[rockResourceCounter].amount = int.Parse(rockSettingsArray[i]);
-			rocks[rockResourceCounter].rotation = new Vector3(float.Parse(rockSettingsArray[i + 1]), float.Parse(rockSettingsArray[i + 2]), float.Parse(rockSettingsArray[i + 3]));
-			rocks[rockResourceCounter].scale = new Vector2(float.Parse(rockSettingsArray[i + 4]), float.Parse(rockSettingsArray[i + 5]));
+			rocks[rockResourceCounter].rotation = new Vector3(float.Parse(rockSettingsArray[i + 1], CultureInfo.InvariantCulture), float.Parse(rockSettingsArray[i + 2], CultureInfo.InvariantCulture), float.Parse(rockSettingsArray[i + 3], CultureInfo.InvariantCulture));
+			rocks[rockResourceCounter].scale = new Vector2(float.Parse(rockSettingsArray[i + 4], CultureInfo.InvariantCulture), float.Parse(rockSettingsArray[i + 5], CultureInfo.InvariantCulture));
 
 			rockResourceCounter++;
 		}
@@ -127,9 +128,9 @@ public class LevelBuilder : MonoBehaviour
 			string[] array = line.Split(',');
 
 			string name = array[0];
-			Vector3 position = new Vector3(float.Parse(array[1]), float.Parse(array[2]), float.Parse(array[3]));
-			Quaternion rotation = new Quaternion(float.Parse(array[4]), float.Parse(array[5]), float.Parse(array[6]), float.Parse(array[7]));
-			float scale = float.Parse(array[8]);
+			Vector3 position = new Vector3(float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture), float.Parse(array[3], CultureInfo.InvariantCulture));
+			Quaternion rotation = new Quaternion(float.Parse(array[4], CultureInfo.InvariantCulture), float.Parse(array[5], CultureInfo.InvariantCulture), float.Parse(array[6], CultureInfo.InvariantCulture), float.Parse(array[7], CultureInfo.InvariantCulture));
+			float scale = float.Parse(array[8], CultureInfo.InvariantCulture);
 
 			GameObject go = (GameObject)Instantiate(Resources.Load("Environment/" + name), position, rotation);
 			go.transform.localScale = new Vector3(scale, scale, scale);
@@ -168,9 +169,9 @@ public class LevelBuilder : MonoBehaviour
 			string[] array = l.Split(',');
 			
 			string name = array[0];
-			Vector3 position = new Vector3(float.Parse(array[1]), float.Parse(array[2]), float.Parse(array[3]));
-			Quaternion rotation = new Quaternion(float.Parse(array[4]), float.Parse(array[5]), float.Parse(array[6]), float.Parse(array[7]));
-			float scale = float.Parse(array[8]);
+			Vector3 position = new Vector3(float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture), float.Parse(array[3], CultureInfo.InvariantCulture));
+			Quaternion rotation = new Quaternion(float.Parse(array[4], CultureInfo.InvariantCulture), float.Parse(array[5], CultureInfo.InvariantCulture), float.Parse(array[6], CultureInfo.InvariantCulture), float.Parse(array[7], CultureInfo.InvariantCulture));
+			float scale = float.Parse(array[8], CultureInfo.InvariantCulture);
 
 			GameObject go = (GameObject)Instantiate(Resources.Load("Environment/" + name), position, rotation);
 			go.transform.localScale = new Vector3(scale, scale, scale);
@@ -212,11 +213,11 @@ public class LevelBuilder : MonoBehaviour
 			try
 			{
 				rocks[i].amount = int.Parse(GUI.TextField(new Rect(75, 25 + 25 * i, 75, 25), rocks[i].amount.ToString()));
-				rocks[i].rotation.x = int.Parse(GUI.TextField(new Rect(150, 25 + 25 * i, 75, 25), rocks[i].rotation.x.ToString()));
-				rocks[i].rotation.y = int.Parse(GUI.TextField(new Rect(225, 25 + 25 * i, 75, 25), rocks[i].rotation.y.ToString()));
-				rocks[i].rotation.z = int.Parse(GUI.TextField(new Rect(300, 25 + 25 * i, 75, 25), rocks[i].rotation.z.ToString()));
-				rocks[i].scale.x = int.Parse(GUI.TextField(new Rect(375, 25 + 25 * i, 75, 25), rocks[i].scale.x.ToString()));
-				rocks[i].scale.y = int.Parse(GUI.TextField(new Rect(450, 25 + 25 * i, 75, 25), rocks[i].scale.y.ToString()));
+				rocks[i].rotation.x = float.Parse(GUI.TextField(new Rect(150, 25 + 25 * i, 75, 25), rocks[i].rotation.x.ToString()));
+				rocks[i].rotation.y = float.Parse(GUI.TextField(new Rect(225, 25 + 25 * i, 75, 25), rocks[i].rotation.y.ToString()));
+				rocks[i].rotation.z = float.Parse(GUI.TextField(new Rect(300, 25 + 25 * i, 75, 25), rocks[i].rotation.z.ToString()));
+				rocks[i].scale.x = float.Parse(GUI.TextField(new Rect(375, 25 + 25 * i, 75, 25), rocks[i].scale.x.ToString()));
+				rocks[i].scale.y = float.Parse(GUI.TextField(new Rect(450, 25 + 25 * i, 75, 25), rocks[i].scale.y.ToString()));
 			}
 			catch(System.Exception e)
 			{

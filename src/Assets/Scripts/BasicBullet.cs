@@ -36,6 +36,7 @@ public class BasicBullet : Photon.MonoBehaviour
 			if (_travelSpeed > _maxTravelSpeed)
 			{
 				DestroyBullet(false);
+				return;
 			}
 			
 			RaycastHit hit;
@@ -58,7 +59,7 @@ public class BasicBullet : Photon.MonoBehaviour
 				{
 					if (hit.transform.root.tag == "Player" || hit.transform.root.tag == "Enemy")
 					{
-						hit.transform.root.GetComponent<Player>().photonView.RPC("InflictDamage", hit.transform.GetComponent<Player>().photonView.owner, new object[] { _damage, _ownerID });
+						hit.transform.root.GetComponent<Player>().photonView.RPC("InflictDamage", hit.transform.root.GetComponent<Player>().photonView.owner, new object[] { _damage, _ownerID });
 					}
 				}
 				else

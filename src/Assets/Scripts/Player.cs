@@ -252,11 +252,11 @@ public class Player : Photon.MonoBehaviour
 	{
 		int temporaryStand = (int)aircraft.WeaponStand;
 		
-		if (OffworldInput.GetKeyboardButtonUp("Switch Weapon Left") || OffworldInput.GetKeyboardButtonUp("Switch Weapon Left"))
+		if (OffworldInput.GetKeyboardButtonUp("Switch Weapon Left") || OffworldInput.GetJoystickButtonUp("Switch Weapon Left"))
 		{
 			temporaryStand -= 1;
 		}
-		if (OffworldInput.GetKeyboardButtonUp("Switch Weapon Right") || OffworldInput.GetKeyboardButtonUp("Switch Weapon Right"))
+		if (OffworldInput.GetKeyboardButtonUp("Switch Weapon Right") || OffworldInput.GetJoystickButtonUp("Switch Weapon Right"))
 		{
 			temporaryStand += 1;
 		}
@@ -269,7 +269,7 @@ public class Player : Photon.MonoBehaviour
 		randomHorizontal = Random.Range(-0.4f, 0.4f);
 		randomVertical = Random.Range(-0.4f, 0.4f);
 		
-		randomTime = Random.Range(2, 3);
+		randomTime = Random.Range(2.0f, 3.0f);
 	}
 	
 	private void UpdateNetwork()
@@ -850,6 +850,11 @@ public class Player : Photon.MonoBehaviour
 	private void OnTriggerEnter(Collider other)
 	{
 		if (other.tag == "TerrainAlert" || other.tag == "CollisionAlert")
+		{
+			return;
+		}
+		
+		if ((!photonView.isMine && OffworldData.multiplayer) || aircraft.health <= 0)
 		{
 			return;
 		}

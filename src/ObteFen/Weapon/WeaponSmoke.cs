@@ -36,7 +36,14 @@ public class WeaponSmoke : WeaponBase
 			player.aircraft.audio.PlayOneShot(clip, 0.5f);
 		}
 
-		Destroy(instantiates, 10f);
+		if(OffworldData.multiplayer)
+		{
+			instantiates.AddComponent<ParticleBase>().SetTime(10f);
+		}
+		else
+		{
+			Destroy(instantiates, 10f);
+		}
 	}
 	
 	private bool CanShoot()

@@ -25,7 +25,11 @@ public class BasicEnemy : MonoBehaviour {
 	}
 	
 	void Update() {
+		if (_target == null)
+			_searchTimer = 0.0f;
 		SearchTarget();
+		if (_target == null)
+			return;
 		WeaponUpdate();
 		transform.LookAt(_target.transform);
 		transform.Translate(Vector3.forward * _speed * Time.deltaTime);
@@ -58,6 +62,8 @@ public class BasicEnemy : MonoBehaviour {
 	
 	private GameObject GetClosestTarget() {
 		GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");
+		if (targets.Length == 0)
+			return null;
 		GameObject target = targets[0];
 		
 		for(int i=1; i<targets.Length; ++i) {

@@ -62,7 +62,7 @@ public class EnemyBase : MonoBehaviour {
 		if (_aggresiveTime == 0)
 			_aggresiveTime = Time.time + 20;
 		
-		if (Time.time > _aggresiveTime || Vector3.Distance(transform.position, target.transform.position) > _radar._searchRange) {
+		if (target == null || Time.time > _aggresiveTime || Vector3.Distance(transform.position, target.transform.position) > _radar._searchRange) {
 			target = null;
 		}
 		

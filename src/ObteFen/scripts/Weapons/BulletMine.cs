@@ -72,7 +72,14 @@ public class BulletMine : BasicBullet
 	{
 		if(col.transform.root.tag == "Player" || col.transform.root.tag == "Enemy")
 		{
-			col.transform.root.GetComponent<Player>().InflictDamage(_damage*multiplier, _ownerID);
+			if (OffworldData.multiplayer)
+			{
+				col.transform.root.GetComponent<Player>().photonView.RPC("InflictDamage", col.transform.root.GetComponent<Player>().photonView.owner, _damage*multiplier, _ownerID);
+			}
+			else
+			{
+				col.transform.root.GetComponent<Player>().InflictDamage(_damage*multiplier, _ownerID);
+			}
 		}
 
 		DestroyProjectile();

@@ -23,7 +23,7 @@ public class MineRangeCollision : MonoBehaviour
 			float distance = Vector3.Distance(transform.position, target.transform.position);
 			if(distance <= _collider.radius)
 			{
-				mine.Explode(target, distance/_collider.radius);
+				mine.Explode(target, 1 - distance/_collider.radius);
 			}
 
 			target = null;

@@ -323,8 +323,24 @@ namespace Offworld
 			return Input.GetKeyUp(keyboardInputData[name]);	
 		}
 
+		/// <summary>
+		/// Check if joystick button is released
+		/// </summary>
+		/// <param name="name"></param>
+		/// <returns></returns>
+		public static bool GetJoystickButtonUp(string name) 
+		{
+			if (!joystickInputData.ContainsKey(name))
+				return false;
+
+			if (joystickInputData[name].inputType != JoystickInputType.Button)
+				return false;
+
+			return Input.GetButtonUp("joystick button " + joystickInputData[name].buttonNumber);
+		}
+
 		#region DOUBLE TAB
-		static float doubleTab = 0;
+		static Dictionary<string, float> doubleTab = new Dictionary<string, float>();
 		public static bool DoubleTab(string name)
 		{
 			if (!keyboardInputData.ContainsKey(name))
@@ -333,10 +349,13 @@ namespace Offworld
 			if (!Input.GetKeyDown(keyboardInputData[name]))
 				return false;
 			
-			if (Mathf.Abs(Time.time - doubleTab) <= doubleTabTime) 
+			if (doubleTab.ContainsKey(name) && Mathf.Abs(Time.time - doubleTab[name]) <= doubleTabTime) 
+			{
+				doubleTab.Remove(name);
 				return true;
+			}
 			
-			doubleTab = Time.time;
+			doubleTab[name] = Time.time;
 			return false;
 		}
 		#endregion
