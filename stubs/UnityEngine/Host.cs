@@ -33,6 +33,11 @@ namespace UnityEngine
 
 		public static void LoadLevel(int level)
 		{
+			if (level < 0 || level >= levels.Length)
+			{
+				Debug.LogError("Level " + level + " couldn't be loaded: it is not in the level list");
+				return;
+			}
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.transform.parent == null)
