@@ -203,7 +203,7 @@ public class CapitalShip : Photon.MonoBehaviour {
         {
             Vector3 position = this.transform.TransformPoint(spawnPoints[i].position);
             Gizmos.color = Color.green;
-            Gizmos.DrawSphere(this.transform.TransformPoint(spawnPoints[i].position), 1.0f);
+            Gizmos.DrawSphere(position, 1.0f);
             Gizmos.color = Color.red;
             Gizmos.DrawLine(position,
                             new Vector3(position.x + Mathf.Cos((spawnPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)),
@@ -213,7 +213,7 @@ public class CapitalShip : Photon.MonoBehaviour {
 		for (int i = 0; i < turretPoints.Length; i++) {
 			Vector3 position = this.transform.TransformPoint(turretPoints[i].position);
 			Gizmos.color = Color.red;
-			Gizmos.DrawSphere(this.transform.TransformPoint(turretPoints[i].position), 1.0f);
+			Gizmos.DrawSphere(position, 1.0f);
 			Gizmos.color = Color.green;
 			Gizmos.DrawLine(position, 
 			                new Vector3(position.x + Mathf.Cos((turretPoints[i].rotation + this.transform.eulerAngles.y - 90.0f) * -1.0f * (Mathf.PI / 180)), 
