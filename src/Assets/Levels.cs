@@ -54,7 +54,7 @@ namespace Offworld
 
 			GameObject root = Prefabs.Make("UI Root", null);
 			root.AddComponent<Menu>();
-			FentanixMenuScrupt menu = root.AddComponent<FentanixMenuScrupt>();
+			FentanixMenuScript menu = root.AddComponent<FentanixMenuScript>();
 			menu.MenuPanel = Prefabs.Make("MenuPanel", null);
 			menu.HowToPanel = Prefabs.Make("HowToPanel", null);
 			Prefabs.Make("PlayerNameInput", menu.MenuPanel).AddComponent<UIInput>().eventReceiver = root;

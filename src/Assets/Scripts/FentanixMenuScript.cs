@@ -1,7 +1,7 @@
 using UnityEngine;
 using Offworld;
 
-public class FentanixMenuScrupt : MonoBehaviour {
+public class FentanixMenuScript : MonoBehaviour {
 	public GameObject HowToPanel;
 	public GameObject MenuPanel;
 	
