@@ -93,7 +93,7 @@ namespace Offworld
 			panel.interfacescript = script;
 			panel.interfacePanel = script.InterfacePanel;
 			Sprite<UISlicedSprite>("HealthMeter", Prefabs.Make("HealthPanel", script.InterfacePanel));
-			panel.hitDalvolio = Sprite<UISprite>("hitDalvolio", script.InterfacePanel);
+			panel.hitFlash = Sprite<UISprite>("hitFlash", script.InterfacePanel);
 			panel.StatPanel = Sprite<UISprite>("StatPanel", script.InterfacePanel);
 			Button("PauseButton", script.InterfacePanel, ui, "OnPausePanel");
 

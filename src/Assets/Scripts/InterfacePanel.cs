@@ -5,7 +5,7 @@ public class InterfacePanel : MonoBehaviour {
 	
 	public InterfaceScript interfacescript;
 	public GameObject interfacePanel;
-	public GameObject hitDalvolio;
+	public GameObject hitFlash;
 	public GameObject StatPanel;
 	
 	private float _healthValue;
@@ -21,7 +21,7 @@ public class InterfacePanel : MonoBehaviour {
 
 	void Start () {
 		_healthBar = interfacePanel.transform.FindChild("HealthPanel/HealthMeter").GetComponent<UISlicedSprite>();
-		hitDalvolio.SetActive(false);
+		hitFlash.SetActive(false);
 		StatPanel.SetActive(false);
 	}
 	
@@ -73,9 +73,9 @@ public class InterfacePanel : MonoBehaviour {
 		if(manager.GetLocalPlayer() != null && manager.GetLocalPlayer().player != null)
 		{
 			if(manager.GetLocalPlayer().player.aircraft.hit)
-				hitDalvolio.SetActive(true);
+				hitFlash.SetActive(true);
 			else
-				hitDalvolio.SetActive(false);
+				hitFlash.SetActive(false);
 		}
 		
 	}
