@@ -220,20 +220,20 @@ public class Player : Photon.MonoBehaviour
 		
 		aircraft.Roll(rollDir);
 		
-		float legacyGraph = 0.0f;
+		float throttle = 0.0f;
 		
 		if (OffworldInput.GetKeyboardButton("Accelerate") || OffworldInput.GetJoystickButton("Accelerate"))
 		{
-			legacyGraph += 1.0f;
+			throttle += 1.0f;
 		}
 		if (OffworldInput.GetKeyboardButton("Deaccelerate") || OffworldInput.GetJoystickButton("Deaccelerate"))
 		{
-			legacyGraph -= 1.0f;
+			throttle -= 1.0f;
 		}
 		
-		legacyGraph = Mathf.Clamp(legacyGraph, -1.0f, 1.0f);
+		throttle = Mathf.Clamp(throttle, -1.0f, 1.0f);
 		
-		aircraft.AlterSpeed(legacyGraph);
+		aircraft.AlterSpeed(throttle);
 		
 		SetWeaponStand();
 		
@@ -305,7 +305,7 @@ public class Player : Photon.MonoBehaviour
 				}
 			}
 			
-			if ((isNPC))
+			if (isNPC)
 			{
 				if (randomTime > 0)
 				{
@@ -355,15 +355,15 @@ public class Player : Photon.MonoBehaviour
 			Vector2 b = new Vector2(b_raw.x, b_raw.z);
 			Vector2 c = new Vector2(target.transform.position.x, target.transform.position.z);
 			
-			float temporery1 = a.x - b.x;
-			float temporery2 = a.y - b.y;
+			float deltaX = a.x - b.x;
+			float deltaY = a.y - b.y;
 			
-			float alpha = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+			float alpha = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 			
-			temporery1 = a.x - c.x;
-			temporery2 = a.y - c.y;
+			deltaX = a.x - c.x;
+			deltaY = a.y - c.y;
 			
-			float gamma = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+			float gamma = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 			
 			float beta = alpha - gamma + 180;
 			
@@ -466,20 +466,20 @@ public class Player : Photon.MonoBehaviour
 		if (Physics.SphereCast(transform.position, collider.radius * 5, transform.forward, out hit, collider.radius * 15, (int)LayerMasks.terrainAlert))
 		{
 			Vector2 a = new Vector2(transform.position.x, transform.position.z);
-			Vector3 blah = transform.TransformPoint(Vector3.forward);
+			Vector3 forwardPoint = transform.TransformPoint(Vector3.forward);
 			
-			Vector2 b = new Vector2(blah.x, blah.z);
+			Vector2 b = new Vector2(forwardPoint.x, forwardPoint.z);
 			Vector2 c = new Vector2(hit.point.x, hit.point.z);
 			
-			float temporery1 = a.x - b.x;
-			float temporery2 = a.y - b.y;
+			float deltaX = a.x - b.x;
+			float deltaY = a.y - b.y;
 			
-			float alpha = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+			float alpha = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 			
-			temporery1 = a.x - c.x;
-			temporery2 = a.y - c.y;
+			deltaX = a.x - c.x;
+			deltaY = a.y - c.y;
 			
-			float gamma = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+			float gamma = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 			
 			float beta = alpha - gamma + 180;
 			
@@ -536,20 +536,20 @@ public class Player : Photon.MonoBehaviour
 		}
 		
 		Vector2 a = new Vector2(transform.position.x, transform.position.z);
-		Vector3 blah = transform.TransformPoint(Vector3.forward);
+		Vector3 forwardPoint = transform.TransformPoint(Vector3.forward);
 		
-		Vector2 b = new Vector2(blah.x, blah.z);
+		Vector2 b = new Vector2(forwardPoint.x, forwardPoint.z);
 		Vector2 c = new Vector2(npcTarget.transform.position.x, npcTarget.transform.position.z);
 		
-		float temporery1 = a.x - b.x;
-		float temporery2 = a.y - b.y;
+		float deltaX = a.x - b.x;
+		float deltaY = a.y - b.y;
 				
-		float alpha = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+		float alpha = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 		
-		temporery1 = a.x - c.x;
-		temporery2 = a.y - c.y;
+		deltaX = a.x - c.x;
+		deltaY = a.y - c.y;
 		
-		float gamma = (Mathf.Atan2(temporery1, temporery2) * 57.29578f) - 180f;
+		float gamma = (Mathf.Atan2(deltaX, deltaY) * Mathf.Rad2Deg) - 180f;
 		
 		float beta = alpha - gamma + 180;
 		
@@ -563,20 +563,19 @@ public class Player : Photon.MonoBehaviour
 			beta += 360;
 		}
 		
-		float horizontal = beta;
 		float horizontalF = (Mathf.Clamp((beta - 180), -10, 10)) / 10;
 		
 		float alphaY = transform.position.y;
-		float betaY = blah.y;
+		float betaY = forwardPoint.y;
 		float distanceY = Vector2.Distance(a, b);
 		
-		alpha = (Mathf.Atan((betaY - alphaY) / distanceY) * 57.29578f) - 180f;
+		alpha = (Mathf.Atan((betaY - alphaY) / distanceY) * Mathf.Rad2Deg) - 180f;
 		
 		alphaY = transform.position.y;
 		betaY = npcTarget.transform.position.y;
 		distanceY = Vector2.Distance(a, c);
 		
-		gamma = (Mathf.Atan((betaY - alphaY) / distanceY) * 57.29578f) - 180f;
+		gamma = (Mathf.Atan((betaY - alphaY) / distanceY) * Mathf.Rad2Deg) - 180f;
 		
 		
 		float vertical = alpha - gamma + 180;
@@ -591,7 +590,7 @@ public class Player : Photon.MonoBehaviour
 			vertical += 360;
 		}
 		
-		float intermediary = Mathf.Clamp(vertical - 180, -10, 10) / 10;
+		float verticalF = Mathf.Clamp(vertical - 180, -10, 10) / 10;
 		
 		float distanceToTarget = Vector3.Distance(transform.position, npcTarget.transform.position);
 		
@@ -599,7 +598,7 @@ public class Player : Photon.MonoBehaviour
 		{
 			if (!CheckForCollision())
 			{
-				aircraft.Steer(horizontalF, -intermediary);
+				aircraft.Steer(horizontalF, -verticalF);
 			}
 			
 			aircraft.AlterSpeed(-1);
@@ -625,7 +624,7 @@ public class Player : Photon.MonoBehaviour
 			{
 				if (!CheckForCollision())
 				{
-					aircraft.Steer(-horizontalF, intermediary);
+					aircraft.Steer(-horizontalF, verticalF);
 					
 					if (distanceToTarget < minFollowDistance)
 					{
@@ -640,7 +639,7 @@ public class Player : Photon.MonoBehaviour
 				float maxZone = 0.1f;
 				
 				if ((horizontalF < maxZone && horizontalF > -maxZone)
-				  && (intermediary < maxZone && intermediary > -maxZone))
+				  && (verticalF < maxZone && verticalF > -maxZone))
 				{
 					aircraft.Fire(WeaponStandV2.primary);
 				}
