@@ -233,7 +233,7 @@ namespace Offworld
 				return false;
 			
 			//If the input is an axis return false
-			if ((int) joystickInputData[name].inputType == (int) JoystickInputType.Axis)
+			if (joystickInputData[name].inputType == JoystickInputType.Axis)
 				return false;
 
 			//If the input is a button
@@ -266,7 +266,7 @@ namespace Offworld
 		{
 			if (!joystickInputData.ContainsKey(name))
 				return 0;
-			if ((int) joystickInputData[name].inputType != (int) JoystickInputType.Axis)
+			if (joystickInputData[name].inputType != JoystickInputType.Axis)
 				return 0;
 			
 			return Input.GetAxis("joystick axis " + joystickInputData[name].buttonNumber);

@@ -168,7 +168,7 @@ public class Cannon : Photon.MonoBehaviour {
 						fireTimer += fireCooldown;
 						GameObject bullet;
 						if(OffworldData.multiplayer){
-							bullet = PhotonNetwork.Instantiate("Projectiles/" + projectile, rotateX.transform.position, Quaternion.Euler(rotateX.transform.eulerAngles), 0) as GameObject;
+							bullet = PhotonNetwork.Instantiate("Projectiles/" + projectile, rotateX.transform.position, Quaternion.Euler(rotateX.transform.eulerAngles), 0);
 						}
 						else {
 							bullet = Instantiate(Resources.Load("Projectiles/" + projectile), rotateX.transform.position, Quaternion.Euler(rotateX.transform.eulerAngles)) as GameObject;

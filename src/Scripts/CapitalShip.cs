@@ -60,7 +60,7 @@ public class CapitalShip : Photon.MonoBehaviour {
 						can = Instantiate(Resources.Load("Cannon"), this.transform.TransformPoint(this.turretPoints[i].position), Quaternion.Euler(new Vector3(0.0f, -this.turretPoints[i].rotation, 0.0f))) as GameObject;
 					}
 					else {
-						can = PhotonNetwork.Instantiate("Cannon", this.transform.TransformPoint(this.turretPoints[i].position), Quaternion.Euler(new Vector3(0.0f, -this.turretPoints[i].rotation, 0.0f)), 0) as GameObject;
+						can = PhotonNetwork.Instantiate("Cannon", this.transform.TransformPoint(this.turretPoints[i].position), Quaternion.Euler(new Vector3(0.0f, -this.turretPoints[i].rotation, 0.0f)), 0);
 					}
 					this.cannons[i] = can.GetComponent<Cannon>();
 					this.cannons[i].SetupTurret(this.faction);
