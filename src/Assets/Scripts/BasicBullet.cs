@@ -8,8 +8,8 @@ public class BasicBullet : Photon.MonoBehaviour
 	protected int _ownerID;
 	
 	private float _projectileSpeed;
-	private float _travelSpeed;
-	private float _maxTravelSpeed;
+	private float _travelDistance;
+	private float _maxTravelDistance;
 	
 	protected float _damage;
 	
@@ -31,9 +31,9 @@ public class BasicBullet : Photon.MonoBehaviour
 		}
 		else
 		{
-			_travelSpeed += _projectileSpeed * Time.deltaTime;
+			_travelDistance += _projectileSpeed * Time.deltaTime;
 			
-			if (_travelSpeed > _maxTravelSpeed)
+			if (_travelDistance > _maxTravelDistance)
 			{
 				DestroyBullet(false);
 				return;
@@ -104,7 +104,7 @@ public class BasicBullet : Photon.MonoBehaviour
 		_owner = owner;
 		_ownerID = id;
 		
-		_maxTravelSpeed = maxTravelDistance;
+		_maxTravelDistance = maxTravelDistance;
 		_damage = dmg;
 		_projectileSpeed = speed;
 		
