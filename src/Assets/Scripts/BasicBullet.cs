@@ -128,7 +128,7 @@ public class BasicBullet : Photon.MonoBehaviour
 			GameObject tmp;
 			if (OffworldData.multiplayer)
 			{
-				tmp = (GameObject)PhotonNetwork.Instantiate("ExplosionV1", transform.position, transform.rotation, 0);
+				tmp = PhotonNetwork.Instantiate("ExplosionV1", transform.position, transform.rotation, 0);
 			}
 			else
 			{
