@@ -12,7 +12,7 @@ public class InterfacePanel : MonoBehaviour {
 	private float _maxHealthValue;
 	
 	private int _blueResources;
-	private int _redRresources;
+	private int _redResources;
 	
 	private UISlicedSprite _healthBar;
 	

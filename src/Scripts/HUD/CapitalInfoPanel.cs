@@ -6,7 +6,7 @@ public class CapitalInfoPanel : MonoBehaviour {
 	public GameObject capitalInfoPanel;
 
 	private int _blueResources;
-	private int _redRresources;
+	private int _redResources;
 
 	private float _blueHealth;
 	private float _redHealth;
@@ -35,8 +35,8 @@ public class CapitalInfoPanel : MonoBehaviour {
 	void UpdateRespawns(){
 		GameObject gameController = GameObject.Find("GameController");
 		GameManager gcComponent = gameController.GetComponent<GameManager>();
-		_redRresources = gcComponent.GetTeamResources(Offworld.Factions.Blue);
-		_blueResources = gcComponent.GetTeamResources(Offworld.Factions.Red);
+		_blueResources = gcComponent.GetTeamResources(Offworld.Factions.Blue);
+		_redResources = gcComponent.GetTeamResources(Offworld.Factions.Red);
 
 		_blueHealth = gcComponent.GetCapitalHealth01(Offworld.Factions.Blue);
 		_redHealth = gcComponent.GetCapitalHealth01(Offworld.Factions.Red);
@@ -47,8 +47,8 @@ public class CapitalInfoPanel : MonoBehaviour {
 
 		if (gcComponent.GetLocalPlayer() != null){
 			if (gcComponent.GetLocalPlayer().faction == Offworld.Factions.Red) {
-				_playerRespawn.text = _blueResources.ToString();
-				_enemyRespawn.text = _redRresources.ToString();
+				_playerRespawn.text = _redResources.ToString();
+				_enemyRespawn.text = _blueResources.ToString();
 
 				_playerCapitalHP.color = _redColor;
 				_enemyCapitalHP.color = _blueColor;
@@ -61,8 +61,8 @@ public class CapitalInfoPanel : MonoBehaviour {
 				}
 			}
 			if (gcComponent.GetLocalPlayer().faction == Offworld.Factions.Blue) {
-				_playerRespawn.text = _redRresources.ToString();
-				_enemyRespawn.text = _blueResources.ToString();
+				_playerRespawn.text = _blueResources.ToString();
+				_enemyRespawn.text = _redResources.ToString();
 
 				_playerCapitalHP.color = _blueColor;
 				_enemyCapitalHP.color = _redColor;
