@@ -946,21 +946,21 @@ public class GameManager : Photon.MonoBehaviour
         gamePlayers = tempGamePlayers;
 
         //Now we check to even out the player balance with NPCs. The max is 10. Count players in game now.
-        int counter1 = 0;
-        int counter2 = 0;
+        int redCount = 0;
+        int blueCount = 0;
         for (int i = 0; i < gamePlayers.Count; i++)
         {
             if (gamePlayers[i].faction == Factions.Red)
             {
-                counter1++;
+                redCount++;
             }
             else if (gamePlayers[i].faction == Factions.Blue)
             {
-                counter2++;
+                blueCount++;
             }
         }
 
-        int[] change = { 10 - counter1, 10 - counter2 };
+        int[] change = { 10 - redCount, 10 - blueCount };
         for (int i = 0; i < 2; i++)
         {
             if (change[i] > 0)
@@ -996,14 +996,14 @@ public class GameManager : Photon.MonoBehaviour
         }
 
         //Make sure there are no sharesies (multiple GamePlayers with the same ID). This isn't usually scene during runtime, but happens ALL THE TIME when the scene starts, where two clients can create a GamePlayer because there is no connection between them. We open up a GamePlayer list for the surviving companion, and delete any object that shares ID's.
-        List<int> doLater = new List<int>();
-        List<bool> usedLaterDataAlready = new List<bool>();
+        List<int> survivingIDs = new List<int>();
+        List<bool> survivingIDUsed = new List<bool>();
         for (int i = gamePlayers.Count - 1; i >= 0; i--)
         {
-            if (!doLater.Contains(gamePlayers[i].ID))
+            if (!survivingIDs.Contains(gamePlayers[i].ID))
             {
-                doLater.Add(gamePlayers[i].ID);
-                usedLaterDataAlready.Add(false);
+                survivingIDs.Add(gamePlayers[i].ID);
+                survivingIDUsed.Add(false);
             }
             else
             {
@@ -1023,14 +1023,14 @@ public class GameManager : Photon.MonoBehaviour
             if (currentPlayer.GetID() != -1)
             {
                 bool shouldRemoveCp = true;
-                for (int q = 0; q < doLater.Count; q++)
+                for (int q = 0; q < survivingIDs.Count; q++)
                 {
-                    if (currentPlayer.GetID() == doLater[q])
+                    if (currentPlayer.GetID() == survivingIDs[q])
                     {
-                        if (!usedLaterDataAlready[q])
+                        if (!survivingIDUsed[q])
                         {
-                            usedLaterDataAlready[q] = true;
-                            GetGamePlayer(doLater[q]).player = currentPlayer;
+                            survivingIDUsed[q] = true;
+                            GetGamePlayer(survivingIDs[q]).player = currentPlayer;
                             shouldRemoveCp = false;
                         }
                     }
@@ -1087,8 +1087,8 @@ public class GameManager : Photon.MonoBehaviour
         currentPlayer.isNPC = true;
         currentPlayer.owner = PhotonNetwork.player;
 
-        GameObject textureGO = PhotonNetwork.Instantiate("Ships/" + OffworldData.teamSuffix[(int)(GetGamePlayer(id).faction)] + "_" + OffworldData.availableAircrafts[(int)GetGamePlayer(id).aircraftChoice] + "Aircraft", position, Quaternion.identity, 0);
-        currentPlayer.player = textureGO.GetComponent<Player>();
+        GameObject aircraftObject = PhotonNetwork.Instantiate("Ships/" + OffworldData.teamSuffix[(int)(GetGamePlayer(id).faction)] + "_" + OffworldData.availableAircrafts[(int)GetGamePlayer(id).aircraftChoice] + "Aircraft", position, Quaternion.identity, 0);
+        currentPlayer.player = aircraftObject.GetComponent<Player>();
         currentPlayer.player.Create(true, faction, id, GetGamePlayer(id).weaponChoice, GetGamePlayer(id).aircraftChoice);
         currentPlayer.player.aircraft.SetRotation(rotation);
         statusChanged = true;
