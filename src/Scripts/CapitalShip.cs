@@ -176,15 +176,15 @@ public class CapitalShip : Photon.MonoBehaviour {
 			localCoords.rotation = 0.0f;
 		}
 		else {
-			Coordinate ctest;
+			Coordinate spawnPoint;
 			if(!isNPC){
-				ctest = this.spawnPoints[this.chosenDock];
+				spawnPoint = this.spawnPoints[this.chosenDock];
 			}
 			else {
-				ctest = this.spawnPoints[Random.Range(0, this.spawnPoints.Length)];
+				spawnPoint = this.spawnPoints[Random.Range(0, this.spawnPoints.Length)];
 			}
-			localCoords.position = this.transform.TransformPoint (ctest.position);
-			localCoords.rotation = ctest.rotation + this.transform.eulerAngles.y;
+			localCoords.position = this.transform.TransformPoint (spawnPoint.position);
+			localCoords.rotation = spawnPoint.rotation + this.transform.eulerAngles.y;
 		}
 		return localCoords;
 	}
