@@ -351,8 +351,8 @@ public class Player : Photon.MonoBehaviour
 			}
 
 			Vector2 a = new Vector2(transform.position.x, transform.position.z);
-			Vector3 b_raw = transform.TransformPoint(Vector3.forward);
-			Vector2 b = new Vector2(b_raw.x, b_raw.z);
+			Vector3 forwardPoint = transform.TransformPoint(Vector3.forward);
+			Vector2 b = new Vector2(forwardPoint.x, forwardPoint.z);
 			Vector2 c = new Vector2(target.transform.position.x, target.transform.position.z);
 			
 			float deltaX = a.x - b.x;
